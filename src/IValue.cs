@@ -1,0 +1,32 @@
+#region NameSpaces
+
+using Autodesk.AutoCADM.Interop.Ribbon;
+using Autodesk.AutoCADM.UI.Ribbon;
+
+#endregion
+namespace Autodesk.AutoCADM.Ribbon
+{
+    #region AmCommandService Class Definition
+
+    /// <summary>
+    /// Read-only contract for anything that exposes a single boxed value; implementers supply only
+    /// the getter.
+    /// </summary>
+    internal interface IValue
+    {
+        #region Properties
+
+        /// <summary>
+        /// Gets the value.
+        /// </summary>
+        /// <value>The value.</value>
+        object Value
+        {
+            get;
+        }
+
+        #endregion
+    }
+
+    #endregion
+}
