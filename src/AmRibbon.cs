@@ -5,7 +5,6 @@ using System.Windows.Data;
 using Am = Autodesk.AutoCAD.Internal.Windows;
 
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Internal;
 using Autodesk.AutoCAD.Runtime;
 using System.ComponentModel;

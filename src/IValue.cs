@@ -1,7 +1,6 @@
 #region NameSpaces
 
 using Autodesk.AutoCADM.Interop.Ribbon;
-using Autodesk.AutoCADM.UI.Ribbon;
 
 #endregion
 namespace Autodesk.AutoCADM.Ribbon

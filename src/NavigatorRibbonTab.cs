@@ -6,8 +6,6 @@ using Autodesk.AutoCADM.Windows;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using Autodesk.AutoCAD.ApplicationServices;
 using System.ComponentModel;
-using Autodesk.AutoCAD.EditorInput;
-using Autodesk.Windows.Saveable;
 
 namespace Autodesk.AutoCADM.Ribbon
 {

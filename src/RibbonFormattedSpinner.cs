@@ -1,12 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
-using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Internal;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.Windows;
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.Windows;
 using System.Globalization;
 using Autodesk.AutoCAD.Ribbon;

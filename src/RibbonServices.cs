@@ -1,9 +1,6 @@
 using Autodesk.Windows;
-using Autodesk.AutoCADM.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Customization;
-using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Windows;
 using Autodesk.AutoCADM.Interop.Ribbon;
 using Autodesk.AutoCAD.Runtime;
@@ -13,7 +10,6 @@ using System.Windows;
 using Autodesk.AutoCAD.Internal.Windows;
 using Autodesk.AutoCAD.Ribbon;
 using Autodesk.AutoCAD.Windows.Data;
-using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Internal;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using Autodesk.AutoCAD.Internal.Reactors;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCADM.Interop.Idl.InteropDefinition;
 using Autodesk.Windows;
 
 namespace Autodesk.AutoCADM.Ribbon.ContextualTab
