@@ -78,7 +78,7 @@ namespace Autodesk.AutoCADM.Ribbon.ContextualTab
       Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
       // With no document or a hidden tab, the resync is deferred to a later idle pass rather than
       // dropped.
-      if (doc == null || !Instance.CanShow)
+      if (doc == null || !CanShow)
         return;
 
       // If the switch succeeded, CurrentViewName already equals the selection and nothing changes.
@@ -96,7 +96,7 @@ namespace Autodesk.AutoCADM.Ribbon.ContextualTab
     protected void OnAcadApplication_SystemVariableChanged(object sender, Autodesk.AutoCAD.ApplicationServices.SystemVariableChangedEventArgs e)
     {
       Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-      if (doc == null || !Instance.CanShow)
+      if (doc == null || !CanShow)
         return;
 
       // Keeps the current layer name in sync when the current layer changes
