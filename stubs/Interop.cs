@@ -20,6 +20,17 @@ namespace Autodesk.AutoCADM.Interop.Ribbon
         }
     }
 
+    /// <summary>A tool of the host that may be absent: Instance() gives the one the host set as Current.</summary>
+    public abstract class HostTool<T> where T : class
+    {
+        public static T Current { get; set; }
+
+        public static T Instance()
+        {
+            return Current;
+        }
+    }
+
     public class AmChamferTab : InteropObject
     {
         static AmChamferTab m_oInstance = new AmChamferTab();
@@ -93,7 +104,7 @@ namespace Autodesk.AutoCADM.Interop.Ribbon
         public void UpdateUIComponents(int nCompGroupId) { Calls.Add("UpdateUIComponents " + nCompGroupId); }
     }
 
-    public class ContentEdit
+    public class ContentEdit : HostTool<ContentEdit>
     {
         public ContentEdit()
         {
@@ -102,14 +113,6 @@ namespace Autodesk.AutoCADM.Interop.Ribbon
             IsStandardContent = true;
             ViewNames = new List<string>();
             UnsavedView = -1;
-        }
-
-        /// <summary>The content being edited, or null while none is.</summary>
-        public static ContentEdit Current { get; set; }
-
-        public static ContentEdit Instance()
-        {
-            return Current;
         }
 
         public bool Editing { get; set; }
@@ -128,15 +131,8 @@ namespace Autodesk.AutoCADM.Interop.Ribbon
         public bool IsEnhancedContentEdit() { return EnhancedContentEdit; }
     }
 
-    public class Structure
+    public class Structure : HostTool<Structure>
     {
-        public static Structure Current { get; set; }
-
-        public static Structure Instance()
-        {
-            return Current;
-        }
-
         public bool ViewActivated { get; set; }
         public bool DesignNavigationMode { get; set; }
 
@@ -145,41 +141,20 @@ namespace Autodesk.AutoCADM.Interop.Ribbon
         public bool InDesignNavigationMode() { return DesignNavigationMode; }
     }
 
-    public class StructureCatalog
+    public class StructureCatalog : HostTool<StructureCatalog>
     {
-        public static StructureCatalog Current { get; set; }
-
-        public static StructureCatalog Instance()
-        {
-            return Current;
-        }
-
         public bool Displayed { get; set; }
         public bool IsDisplayed() { return Displayed; }
     }
 
-    public class MechanicalBrowser
+    public class MechanicalBrowser : HostTool<MechanicalBrowser>
     {
-        public static MechanicalBrowser Current { get; set; }
-
-        public static MechanicalBrowser Instance()
-        {
-            return Current;
-        }
-
         public bool Displayed { get; set; }
         public bool IsDisplayed() { return Displayed; }
     }
 
-    public class ConstructionLineMode
+    public class ConstructionLineMode : HostTool<ConstructionLineMode>
     {
-        public static ConstructionLineMode Current { get; set; }
-
-        public static ConstructionLineMode Instance()
-        {
-            return Current;
-        }
-
         public bool RayMode { get; set; }
         public bool IsRayMode() { return RayMode; }
     }
