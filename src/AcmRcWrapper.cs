@@ -312,8 +312,9 @@ namespace Autodesk.AutoCADM.Ribbon
 		public string GetCommandString()
 		{
 			// Answers for -hatchedit are the angle, the spacing for the current MEASUREMENT and _Y
-			// or _N for double hatching. Numbers are formatted with the current culture.
-			var strCmd = string.Format("^R_-hatchedit\n_p\n_U\n{0}\n{1}\n{2}\n" , Angle, Spacing, IsDouble ? "_Y" : "_N");
+			// or _N for double hatching. Numbers are formatted with the invariant culture, which
+			// the command line reads.
+			var strCmd = string.Format(System.Globalization.CultureInfo.InvariantCulture, "^R_-hatchedit\n_p\n_U\n{0}\n{1}\n{2}\n" , Angle, Spacing, IsDouble ? "_Y" : "_N");
 			return strCmd;
 		}
 

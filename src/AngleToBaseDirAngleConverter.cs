@@ -40,7 +40,8 @@ namespace Autodesk.AutoCADM.Ribbon
 
 			double angle = System.Convert.ToDouble(values[0]);
 			// The bound values replace the cached ones, so ConvertBack inverts the latest mapping.
-			m_anglebase = System.Convert.ToDouble(values[1]);
+			// ANGBASE is bound in radians and kept in degrees, as in the constructor.
+			m_anglebase = System.Convert.ToDouble(values[1]) * 180.0 / Math.PI;
 			m_bClockwise = System.Convert.ToBoolean(values[2]);
 
 			// Example: angle 30, base 90, clockwise gives 30 - 90 = -60, wrapped to 300, then 360
