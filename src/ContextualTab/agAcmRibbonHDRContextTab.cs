@@ -786,8 +786,8 @@ namespace Autodesk.AutoCADM.Ribbon.ContextualTab
 
     public override void Show(bool bShow)
     {
-      bool isIPE = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsFromOpt();
-      bool isFromOpt = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsIPEMode();
+      bool isFromOpt = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsFromOpt();
+      bool isIPE = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsIPEMode();
       // When both editor queries are true and the tab is initialized, the tab is activated or
       // deactivated in place instead of being registered or unregistered. m_bIPEActive keeps
       // repeated calls from activating or deactivating it twice.
@@ -826,11 +826,11 @@ namespace Autodesk.AutoCADM.Ribbon.ContextualTab
           // The cast assumes TEXTEDITOR holds a short. Any failure reading it, or in the editor
           // queries, makes the tab hidden through the catch below.
           short textEditoraccess = (short)Autodesk.AutoCAD.ApplicationServices.Application.UIBindings.SystemVariables["TEXTEDITOR"].Value;
-          bool isIPE = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsFromOpt();
-          bool isFromOpt = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsIPEMode();
+          bool isFromOpt = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsFromOpt();
+          bool isIPE = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsIPEMode();
           // The tab shows when TEXTEDITOR is 1 and IsIPEMode is true, or whenever IsFromOpt is
           // true.
-          if ((textEditoraccess == 1 && isFromOpt) || isIPE)
+          if ((textEditoraccess == 1 && isIPE) || isFromOpt)
           {
             return true;
           }
@@ -896,8 +896,8 @@ namespace Autodesk.AutoCADM.Ribbon.ContextualTab
       {
         try
         {
-          bool isFromOpt = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsSSelectedMode();
-          if (isFromOpt)
+          bool isSSelectedMode = AmMgdInterop.Ribbon.AmDimensionEditor.Instance.IsSSelectedMode();
+          if (isSSelectedMode)
           {
             return true;
           }
