@@ -116,10 +116,10 @@ namespace Autodesk.AutoCADM.Ribbon
             }
 
             // IsRayMode가 OnApplicationIdle마다 갱신되고 있기 때문에, 변경사항 비교를 위해 이전 속성 값을 유지합니다.
-            bool isSameRayMode = mIsRayMode;
+            bool previousRayMode = mIsRayMode;
 
             // IsRayMode 속성의 변경사항이 있는지 체크하여, 이벤트를 발생시킵니다. 바인딩된 버튼의 이미지가 동적으로 변경됩니다.
-            if ((isSameRayMode != this.IsRayMode) && (PropertyChanged != null))
+            if ((previousRayMode != this.IsRayMode) && (PropertyChanged != null))
                 PropertyChanged(this, new PropertyChangedEventArgs("IsRayMode"));
         }
 

@@ -25,13 +25,13 @@ namespace Autodesk.AutoCADM.Ribbon
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The value arriving here is the new checked state, which picks the macro to send.
-            bool oldChecked = (bool)value;
+            bool newChecked = (bool)value;
 
-            if (oldChecked && !string.IsNullOrEmpty(this.OnMacro))
+            if (newChecked && !string.IsNullOrEmpty(this.OnMacro))
             {
                 RibbonServices.SendStringToExecute(this.OnMacro, true, true, false, true, false);
             }
-            else if (!oldChecked && !string.IsNullOrEmpty(this.OffMacro))
+            else if (!newChecked && !string.IsNullOrEmpty(this.OffMacro))
             {
                 RibbonServices.SendStringToExecute(this.OffMacro, true, true, false, true, false);
             }
