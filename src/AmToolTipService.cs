@@ -17,9 +17,6 @@ namespace Autodesk.AutoCADM.Ribbon
         /// </summary>
         public static object GetToolTip(string macroId)
         {
-            // Never assigned, so every path that falls through returns null.
-            Object tt = null;
-
             if (!string.IsNullOrEmpty(macroId))
             {
                 RibbonMenuMacro macro = RibbonServices.GetMenuMacro(macroId);
@@ -36,7 +33,7 @@ namespace Autodesk.AutoCADM.Ribbon
                 }
 
             }
-            return tt;
+            return null;
         }
 
 		/// <summary>
