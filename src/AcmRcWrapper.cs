@@ -224,18 +224,18 @@ namespace Autodesk.AutoCADM.Ribbon
 		void LoadImageWithTheme()
 		{
 			var themeSysVar = AcAp.UIBindings.SystemVariables["COLORTHEME"];
-			var imagfilename = OrgImageUri;
+			var imageFileName = OrgImageUri;
 			// COLORTHEME 0 selects the Dark folder and any other value keeps Light, e.g.
 			// ./Resource/Images/Light/AM_45_2.tif becomes ./Resource/Images/Dark/AM_45_2.tif.
 			if (themeSysVar != null && (short)themeSysVar.Value == 0)
 			{
-				imagfilename = imagfilename.Replace("/Light/", "/Dark/");
+				imageFileName = imageFileName.Replace("/Light/", "/Dark/");
 			}
 
 			var img = new Autodesk.Windows.Media.AdaptiveBitmap();
 			// The relative image path resolves against the AmRibbon assembly resources.
 			img.BaseUri = new Uri("pack://application:,,,/AmRibbon;component/");
-			img.UriSource = new Uri(imagfilename, UriKind.Relative);
+			img.UriSource = new Uri(imageFileName, UriKind.Relative);
 
 			Image = img;
 		}
@@ -314,8 +314,7 @@ namespace Autodesk.AutoCADM.Ribbon
 			// Answers for -hatchedit are the angle, the spacing for the current MEASUREMENT and _Y
 			// or _N for double hatching. Numbers are formatted with the invariant culture, which
 			// the command line reads.
-			var strCmd = string.Format(System.Globalization.CultureInfo.InvariantCulture, "^R_-hatchedit\n_p\n_U\n{0}\n{1}\n{2}\n" , Angle, Spacing, IsDouble ? "_Y" : "_N");
-			return strCmd;
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "^R_-hatchedit\n_p\n_U\n{0}\n{1}\n{2}\n" , Angle, Spacing, IsDouble ? "_Y" : "_N");
 		}
 
 		public bool IsPatternMatch(object[] values)
