@@ -31,15 +31,15 @@ namespace Autodesk.AutoCADM.Ribbon
 			if (idx == null)
 				return DependencyProperty.UnsetValue;
 
-			var pann = (short)idx;
+			var gradientIndex = (short)idx;
 			// Only indexes 1 to 9 are accepted; any other value leaves the target unset instead of
 			// indexing out of range.
-			if (pann < 1 || pann > 9)
+			if (gradientIndex < 1 || gradientIndex > 9)
 				return DependencyProperty.UnsetValue;
 
-			--pann;
+			--gradientIndex;
 			var p = Autodesk.AutoCAD.Windows.Data.HatchPatterns.Instance.GradientPatterns;
-			return p[pann];
+			return p[gradientIndex];
 		}
 
 		public object ConvertBack(
@@ -55,9 +55,9 @@ namespace Autodesk.AutoCADM.Ribbon
 			var p = Autodesk.AutoCAD.Windows.Data.HatchPatterns.Instance.GradientPatterns;
 			// IndexOf is 0-based, so the first name maps back to 1; an unknown name gives -1 + 1 =
 			// 0, which Convert rejects.
-			var pann = p.IndexOf(tmp) + 1;
+			var gradientIndex = p.IndexOf(tmp) + 1;
 
-			return (short)pann;
+			return (short)gradientIndex;
 		}
 	}
 }
