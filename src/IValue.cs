@@ -5,7 +5,7 @@ using Autodesk.AutoCADM.Interop.Ribbon;
 #endregion
 namespace Autodesk.AutoCADM.Ribbon
 {
-    #region AmCommandService Class Definition
+    #region IValue Interface Definition
 
     /// <summary>
     /// Read-only contract for anything that exposes a single boxed value; implementers supply only
